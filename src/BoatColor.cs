@@ -1,0 +1,14 @@
+public enum BoatColor
+{
+    None,
+    Red,
+    Blue,
+    Green,
+    Yellow,
+    Orange,
+    Purple,
+    Pink,
+    Cyan,
+    White,
+    Black
+}

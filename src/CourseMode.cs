@@ -1,0 +1,6 @@
+public enum CourseMode
+{
+    Relais,
+    Distance,
+    Temps
+}

@@ -1,0 +1,6 @@
+public enum Genre
+{
+    X,
+    F,
+    M
+}

@@ -1,0 +1,6 @@
+public enum WaitForFinish
+{
+    Waiting,
+    Received,
+    Done
+}
