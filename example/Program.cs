@@ -57,8 +57,14 @@ public static class Program
     {
         SceneManager.builder = Scenes.Build;
         SceneManager.LoadScene("Menu");
-        CourseParameters.Instance.SetNoRowerMode(args.Contains("--no-rower"));
-        CourseParameters.Instance.SetRameEn5e(args.Contains("--rame-en-5e"));
+        if (args.Contains("--no-rower"))
+        {
+            CourseParameters.Instance.SetNoRowerMode(true);
+        }
+        if (args.Contains("--rame-en-5e"))
+        {
+            CourseParameters.Instance.SetRameEn5e(true);
+        }
         string[] words = args.Where(arg => !arg.StartsWith("--")).ToArray();
         foreach (string choice in words.Skip(1))
         {

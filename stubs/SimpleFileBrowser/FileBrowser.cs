@@ -77,7 +77,6 @@ public class FileBrowser
         }
     }
 
-    // Through the given filter, else through all the filters
     private static bool Accepted(string path, string filter)
     {
         string extension = Path.GetExtension(path).ToLowerInvariant();

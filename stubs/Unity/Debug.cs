@@ -1,4 +1,4 @@
-// Stand-in for Unity: the log, the keyboard, the application and the serialization attribute.
+// Stand-in for Unity: Debug, Input, Application and SerializeField.
 using System;
 using System.IO;
 using System.Linq;

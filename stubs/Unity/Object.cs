@@ -1,4 +1,4 @@
-// Stand-in for Unity: the engine's objects, Object with its destroyed-is-null rule, and the assets.
+// Stand-in for Unity: Object, where a destroyed object counts as null, Texture and Sprite.
 using System;
 using System.Linq;
 
