@@ -21,14 +21,14 @@ public class InputResult : MonoBehaviour
             SetTeam(Data.Team, true, false);
         });
         inputFields[1].onEndEdit.AddListener(value => Data.LastName = value);
-        inputFields[2].onEndEdit.AddListener(value => Data.Gender = Enum.Parse<Genre>(value));
-        inputFields[3].onEndEdit.AddListener(value => Data.Birthyear = int.Parse(value));
+        inputFields[2].onEndEdit.AddListener(value => Enum.TryParse(value, out Data.Gender));
+        inputFields[3].onEndEdit.AddListener(value => int.TryParse(value, out Data.Birthyear));
         inputFields[4].onEndEdit.AddListener(value => Data.School = value);
         inputFields[5].onEndEdit.AddListener(value => Data.Class = value);
         inputFields[6].onEndEdit.AddListener(value => Data.Club = value);
-        inputFields[7].onEndEdit.AddListener(value => Data.Distance = int.Parse(value));
-        inputFields[8].onEndEdit.AddListener(value => Data.Time = int.Parse(value));
-        inputFields[9].onEndEdit.AddListener(value => SetTeam(int.Parse(value), false, true));
+        inputFields[7].onEndEdit.AddListener(value => int.TryParse(value, out Data.Distance));
+        inputFields[8].onEndEdit.AddListener(value => int.TryParse(value, out Data.Time));
+        inputFields[9].onEndEdit.AddListener(value => SetTeam(int.TryParse(value, out int team) ? team : 0, false, true));
     }
 
     public void ShowData()

@@ -38,6 +38,7 @@ public class DataManagerTests
         Menu.Edit(alice, 0, "Alicia");
         Menu.Edit(alice, 2, "M");
         Menu.Edit(alice, 3, "2011");
+        Menu.Edit(alice, 8, "");
         Assert.Equal("Alicia", TeamsManager.Instance.Teams[1][0]);
         Menu.Edit(alice, 9, "2");
         Assert.Equal(new[] { "Alicia", "Bob" }, TeamsManager.Instance.Teams[2].Values);
