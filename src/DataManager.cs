@@ -43,7 +43,7 @@ public class DataManager : MonoBehaviour
         Load(Path.Combine(Application.persistentDataPath, "tmp.tmp"));
         if (CourseParameters.Instance.RameEn5e)
         {
-            childFilterResults.FilterRameEn5e((FilterMode)(CourseParameters.Instance.Mode == CourseMode.Temps ? 1 : 0));
+            childFilterResults.FilterRameEn5e(CourseParameters.Instance.Mode == CourseMode.Temps ? FilterMode.Time : FilterMode.Distance);
         }
         nextButton.SetActive(CourseParameters.Instance.Mode == CourseMode.Distance && CheckInputFields());
     }
@@ -127,8 +127,8 @@ public class DataManager : MonoBehaviour
         StartCoroutine(ScrollbarValue(0));
 
         var fields = csvLine.Split(';');
-        result.Data.FirstName = (fields[0]);
-        result.Data.LastName = (fields[1]);
+        result.Data.FirstName = fields[0];
+        result.Data.LastName = fields[1];
         result.Data.Gender = (Genre)int.Parse(fields[2]);
         result.Data.Birthyear = int.Parse(fields[3]);
         result.Data.School = fields[4];
@@ -297,12 +297,12 @@ public class DataManager : MonoBehaviour
         InputResult[] results = lineContainer.GetComponentsInChildren<InputResult>();
         for (int i = 0; i < results.Length; i++)
         {
-            int result = results[i].Data.Team;
-            if (result != 0)
+            int team = results[i].Data.Team;
+            if (team != 0)
             {
-                if (!assignedTeams.Contains(result))
+                if (!assignedTeams.Contains(team))
                 {
-                    assignedTeams.Add(result);
+                    assignedTeams.Add(team);
                 }
             }
         }
