@@ -147,10 +147,10 @@ public class ChronoMode : MonoBehaviour
 
     string DisplayTime(float time)
     {
-        var t = Mathf.Floor(time / 60);
-        var tt = (time - t * 60);
-        var c = Mathf.Floor((time - Mathf.Floor(time)) * 100);
-        return (t >= 10 ? "" : "0") + (int)t + "'" + (tt >= 10 ? "" : "0") + (int)tt + "\"" + (c >= 10 ? "" : "0") + (int)c;
+        var minutes = Mathf.Floor(time / 60);
+        var seconds = time - minutes * 60;
+        var hundredths = Mathf.Floor((time - Mathf.Floor(time)) * 100);
+        return (minutes >= 10 ? "" : "0") + (int)minutes + "'" + (seconds >= 10 ? "" : "0") + (int)seconds + "\"" + (hundredths >= 10 ? "" : "0") + (int)hundredths;
     }
 
     void StoreResultsInCsv()
@@ -160,8 +160,7 @@ public class ChronoMode : MonoBehaviour
         List<string> lines = new List<string>();
         while (reader.Peek() >= 0)
         {
-            string colorRow = reader.ReadLine();
-            string[] fields = colorRow.Split(';');
+            string[] fields = reader.ReadLine().Split(';');
             Results result = SortResultList.GetResultByTeam(results, (BoatColor)int.Parse(fields[9]));
             if (result)
             {
@@ -186,8 +185,7 @@ public class ChronoMode : MonoBehaviour
         lines.Add("Prénom;Nom;Genre;Année de naissance;Collège;Classe;Club;Distance;Temps;Equipe");
         while (reader.Peek() >= 0)
         {
-            string colorRow = reader.ReadLine();
-            string[] fields = colorRow.Split(';');
+            string[] fields = reader.ReadLine().Split(';');
             Results result = SortResultList.GetResultByTeam(results, (BoatColor)int.Parse(fields[9]));
             if (result)
             {
@@ -211,12 +209,11 @@ public class ChronoMode : MonoBehaviour
         List<string> lines = new List<string>();
         while (reader.Peek() >= 0)
         {
-            string colorRow = reader.ReadLine();
-            string[] fields = colorRow.Split(';');
+            string[] fields = reader.ReadLine().Split(';');
             Results result = SortResultList.GetResultByTeam(results, (BoatColor)int.Parse(fields[9]));
             if (result)
             {
-                fields[7] = (result.Distance).ToString();
+                fields[7] = result.Distance.ToString();
                 string genre = (fields[2]=="0" ? "X" : (fields[2]=="1" ? "F" : "M"));
                 lines.Add(fields[1] + ";" + fields[0] + ";" + genre + ";" + fields[3] + ";" + fields[7]);
             }
