@@ -46,15 +46,15 @@ public class InputResult : MonoBehaviour
             && Data.Birthyear > 0 && !string.IsNullOrEmpty(Data.School) && !string.IsNullOrEmpty(Data.Class);
     }
 
-    //load: just read from a file, in no team yet; third: called by the team field itself
-    public void SetTeam(int team, bool load, bool third)
+    //load: read from a file, in no team yet; fromTeamField: called by the team field
+    public void SetTeam(int team, bool load, bool fromTeamField)
     {
         if (!load)
         {
             TeamsManager.Instance.RemoveName(Data.FirstName, CustomOrder);
         }
         Data.Team = team;
-        if (!third)
+        if (!fromTeamField)
         {
             inputFields[9].text = team.ToString();
         }
